@@ -103,9 +103,13 @@ namespace UnityEngine
 			return AddComponent(type);
 		}
 
+		/// <summary>As the engine deserialises a new script, its public arrays and strings are never null.</summary>
 		public Component AddComponent(Type type)
 		{
 			Component c = Attach((Component)Activator.CreateInstance(type, true));
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType == typeof(string)))
+					f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : (object)"");
 			Host.Activate(this);
 			return c;
 		}
