@@ -93,6 +93,14 @@ static class Program
 		camera.AddComponent<Camera>();
 		camera.AddComponent<Light>();
 		camera.AddComponent<MainCamera>().screenOriginalScale = 0.75f;
+
+		GameObject hero = Make(new GameObject("Hero"), -2, -3, 0, 1, 1, "Player");
+		hero.AddComponent<Collider>();
+		hero.AddComponent<PackedSprite>();
+		Make(new GameObject("ShieldPos"), -2, -2.5f, 0).transform.parent = hero.transform;
+		hero.AddComponent<Hero>();
+
+		// Added after the hero, so that the generater's Start reads the hero's limits set in the hero's Start.
 		ObjectGenerater objects = camera.AddComponent<ObjectGenerater>();
 		objects.barrierGeneraterPrefab = new Transform[] { stage.transform };
 		objects.collections = new Transform[] { null };
@@ -101,12 +109,6 @@ static class Program
 		AplicationListener listener = camera.AddComponent<AplicationListener>();
 		listener.bgSound = camera.AddComponent<AudioSource>();
 		listener.gameOverPrefab = gameOver.transform;
-
-		GameObject hero = Make(new GameObject("Hero"), -2, -3, 0, 1, 1, "Player");
-		hero.AddComponent<Collider>();
-		hero.AddComponent<PackedSprite>();
-		Make(new GameObject("ShieldPos"), -2, -2.5f, 0).transform.parent = hero.transform;
-		hero.AddComponent<Hero>();
 
 		GameObject distance = new GameObject("DistanceCounter");
 		distance.AddComponent<SpriteText>();

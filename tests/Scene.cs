@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -84,6 +85,42 @@ static class Scene
 		go.Add<PackedSprite>();
 		go.Child("ShieldPos", x, y + 0.5f);
 		return go.Add<Hero>();
+	}
+
+	/// <summary>Adds the particle emitter and collider of something the hero flares when it takes it.</summary>
+	public static GameObject Flare(this GameObject go)
+	{
+		go.Add<ParticleEmitter>();
+		return go.Box();
+	}
+
+	/// <summary>A child holding a SpriteText.</summary>
+	public static SpriteText Text(this GameObject parent, string name)
+	{
+		return parent.Child(name).Add<SpriteText>();
+	}
+
+	public static GameObject[] All(string name) { return Host.SceneObjects.Where(g => g.name == name).ToArray(); }
+
+	public static int Count(string name) { return All(name).Length; }
+
+	/// <summary>Puts a clone of a prefab on the hero, so that they touch in the next frame, and runs that frame.</summary>
+	public static GameObject Hit(GameObject prefab)
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, global::Hero.hero.transform.position, Quaternion.identity);
+		Host.Frame();
+		return go;
+	}
+
+	/// <summary>A combo skill prefab: its sprite, SkillCommon and the skill script.</summary>
+	public static GameObject Skill<T>(Action<T> set = null) where T : Component
+	{
+		GameObject go = Prefab("Skill");
+		go.Add<Renderer>();
+		go.Add<PackedSprite>();
+		go.Add<SkillCommon>();
+		go.Add(set);
+		return go;
 	}
 
 	public static Vector3 Screen(Vector3 world) { return UnityEngine.Camera.main.WorldToScreenPoint(world); }

@@ -35,6 +35,9 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by the scripts' messages; the engine reports them and goes on.</summary>
 		public static readonly List<Exception> errors = new List<Exception>();
 
+		/// <summary>The objects in the scene, for the host to look at.</summary>
+		public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(g => g.InScene).ToArray(); } }
+
 		/// <summary>Empties the world and sets every engine state back to its start.</summary>
 		public static void Reset()
 		{
