@@ -33,6 +33,7 @@ public class SkillBeer : MonoBehaviour
         colorEnd = renderer.material.color;
         colorStart = new Color(colorEnd.r, colorEnd.g, colorEnd.b, 0f);
         renderer.material.color = colorStart;
+        tempTime2 = Time.time;
 	}
 
 	// Update is called once per frame
@@ -43,9 +44,8 @@ public class SkillBeer : MonoBehaviour
         switch (state)
         {
             case 0:
-                // t uses absolute game time rather than time since spawn, so the fade is shorter,
-                // or instant, when the skill starts late in a session.
-                float t = Time.time / 1.5f;
+                // t is the time since the effect appeared, so the fade always takes 1.5 s.
+                float t = (Time.time - tempTime2) / 1.5f;
                 renderer.material.color = Color.Lerp(colorStart, colorEnd, t);
                 if (renderer.material.color.a >= 1f)
                 {
