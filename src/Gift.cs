@@ -58,7 +58,6 @@ public class Gift : MonoBehaviour {
 	public void DoGift(GiftSort nGiftSort) {
 		
 		switch(nGiftSort) {
-		// Dragon2 has no case and, like None, changes nothing.
 		case GiftSort.None:
 			break;
 		case GiftSort.Diamond_20:
@@ -102,6 +101,7 @@ public class Gift : MonoBehaviour {
 		case GiftSort.Dragon1:
 		case GiftSort.Horse3:
 		case GiftSort.Rabit3:
+		case GiftSort.Dragon2:
 		case GiftSort.Snake3:
 
 		case GiftSort.Chicken1:

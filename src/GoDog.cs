@@ -33,8 +33,8 @@ public class GoDog : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// The game is paused, so the countdown and timers use realtimeSinceStartup; Time.deltaTime
-		// in DoDog also stays zero while timeScale is 0.
+		// The game is paused, so the countdown and timers use realtimeSinceStartup, and DoDog moves
+		// the dog by a fixed 0.02 step per frame.
 		Time.timeScale=0;
 		bonePos=transform.FindChild("Bone").position+new Vector3(0,transform.position.y,0);
 	}
@@ -93,7 +93,7 @@ public class GoDog : MonoBehaviour {
 			tempTime=Time.realtimeSinceStartup;
 			break;
 		case 1:
-			dogPrefab.transform.Translate(Vector3.up*dogSpeedY*Time.deltaTime,Space.World);
+			dogPrefab.transform.Translate(Vector3.up*dogSpeedY*0.02f,Space.World);
 			DoOperation();
 			// The dog reaching the top edge, less its own scale, ends the game as state 4; the
 			// bottom edge in state 2 gives state 3.
@@ -102,7 +102,7 @@ public class GoDog : MonoBehaviour {
 			}
 			break;
 		case 2:
-			dogPrefab.transform.Translate(Vector3.down*dogSpeedY*Time.deltaTime,Space.World);
+			dogPrefab.transform.Translate(Vector3.down*dogSpeedY*0.02f,Space.World);
 			DoCP();
 			if(dogPrefab.transform.position.y<=(-Camera.mainCamera.orthographicSize+dogPrefab.transform.lossyScale.x)){
 				gameState=3;

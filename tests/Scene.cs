@@ -123,6 +123,18 @@ static class Scene
 		return go;
 	}
 
+	/// <summary>A private field of a script, for what a script keeps to itself (a game's state).</summary>
+	public static object Field(object script, string name)
+	{
+		return script.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(script);
+	}
+
+	/// <summary>Scene buttons with colliders, named as the scripts look for them, in a row low on the screen.</summary>
+	public static void Buttons(params string[] names)
+	{
+		for (int i = 0; i < names.Length; i++) Obj(names[i], -3 + 1.5f * i, -4.5f).Box().Add<Renderer>();
+	}
+
 	public static Vector3 Screen(Vector3 world) { return UnityEngine.Camera.main.WorldToScreenPoint(world); }
 
 	/// <summary>A tap on a world point.</summary>
