@@ -51,8 +51,8 @@ public class Collection : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other) {
 		if(other.tag=="Player"){
-			count+=1;
-			// Saves only the count held by this instance, not one re-read from PlayerPrefs.
+			// Adds one to the saved count, read back first as the instance's own starts at 0 in play.
+			count=PlayerPrefs.GetInt(collectionSort.ToString()+"Count")+1;
 			PlayerPrefs.SetInt(collectionSort.ToString()+"Count",count);
 			Destroy(gameObject);
 		}
