@@ -57,13 +57,8 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool useGravity = true;
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
-		/// <summary>Changes the velocity for one fixed step (mass 1).</summary>
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Host.step;
-		}
+		/// <summary>Accelerates for one fixed step.</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force * Host.step; }
 	}
 
 	public sealed class Material : Object
@@ -152,7 +147,7 @@ namespace UnityEngine
 		public string text = "";
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, MiddleLeft }
 
 	public sealed class GUIStyle
 	{

@@ -33,9 +33,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
@@ -77,9 +77,9 @@ namespace UnityEngine
 		public static int height { get; set; }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
-	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
+	public enum SystemLanguage { Chinese, English }
 
 	public static class Application
 	{
@@ -171,7 +171,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class HideInInspector : Attribute { }
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Acceleration }
 
 	public struct Ray
 	{

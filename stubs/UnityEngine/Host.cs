@@ -384,7 +384,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.active = src.active;
 			Transform t = go.transform, s = src.transform;
 			map[src] = go;

@@ -54,9 +54,6 @@ namespace UnityEngine
 		bool isActive = true;
 
 		public string tag = "Untagged";
-		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
