@@ -60,7 +60,12 @@ namespace UnityEngine
 			current = touches.ToArray();
 		}
 
-		internal static void Reset() { Read(false, Vector3.zero, new Touch[0]); Read(false, Vector3.zero, new Touch[0]); }
+		internal static void Reset()
+		{
+			held = down = up = false;
+			position = Vector3.zero;
+			current = new Touch[0];
+		}
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
