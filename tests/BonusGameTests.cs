@@ -45,13 +45,21 @@ public class BonusGameTests
 		GameObject go = GameObject.Find("BtnGo");
 		Scene.Tap(go.transform.position);
 		Assert.Equal("Stop", go.renderer.material.name);
-		Host.Run(0.77f);
+		Host.Run(0.82f);
 		Scene.Tap(go.transform.position);
 		Assert.False(go.renderer.enabled);
-		Assert.True(Host.RunUntil(() => GameObject.Find("WheelDialog(Clone)") != null, 10));
-		Gift pointed = onWheel.FirstOrDefault(g => Mathf.Abs(g.transform.position.x) < 0.6f && g.transform.position.y > 1);
+		Gift pointed = null;
+		Assert.True(Host.RunUntil(() =>
+		{
+			if (GameObject.Find("WheelDialog(Clone)") != null) return true;
+			pointed = onWheel.FirstOrDefault(g => Mathf.Abs(g.transform.position.x) < 0.6f && g.transform.position.y > 1);
+			return false;
+		}, 10));
 		Gift shown = GameObject.Find("Prize(Clone)").GetComponent<Gift>();
-		Assert.Equal(pointed == null ? global::Gift.GiftSort.None : pointed.giftSort, shown.giftSort);
+		Assert.Equal(global::Gift.GiftSort.Dragon2, pointed.giftSort);
+		Assert.Equal(pointed.giftSort, shown.giftSort);
+		Host.Frame();
+		Assert.Equal(1, PlayerPrefs.GetInt("Dragon2Count"));
 		Assert.Equal(GameObject.Find("WheelDialog(Clone)").transform, shown.transform.parent);
 		GameObject.Find("WheelDialog(Clone)").SendMessage("BtnBigWheelOK");
 		Host.Frame();

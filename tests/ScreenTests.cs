@@ -76,6 +76,16 @@ public class TitleTests
 
 public class NoticeTests
 {
+	[DllImport("__Internal")]
+	static extern void Stub_SetChineseRegion(int chinese);
+
+	static SpriteText Notice(string s)
+	{
+		SpriteText text = Scene.Obj("Notice").Add<SpriteText>(t => t.Text = s);
+		text.gameObject.Add<NoticeMenu>();
+		return text;
+	}
+
 	[Fact]
 	public void NoticeShowsThePartForTheSystemLanguage()
 	{
@@ -85,14 +95,30 @@ public class NoticeTests
 			Scene.Level("LevelPink", () =>
 			{
 				Application.systemLanguage = language;
-				text = Scene.Obj("Notice").Add<SpriteText>(t => t.Text = "Not open<CN>未开放</CN>");
-				text.gameObject.Add<NoticeMenu>();
-				plain = Scene.Obj("Plain").Add<SpriteText>(t => t.Text = "Come back later");
-				plain.gameObject.Add<NoticeMenu>();
+				text = Notice("Not open<CN>未开放</CN>");
+				plain = Notice("Come back later");
 			});
 			Host.Frame();
 			Assert.Equal(language == SystemLanguage.English ? "Not open" : "未开放", text.Text);
 			Assert.Equal("Come back later", plain.Text);
+		}
+	}
+
+	[Fact]
+	public void OnIPhoneTheDevicesRegionChoosesThePart()
+	{
+		SpriteText text = null;
+		foreach (int chinese in new[] { 1, 0 })
+		{
+			Stub_SetChineseRegion(chinese);
+			Scene.Level("LevelPink", () =>
+			{
+				Application.platform = RuntimePlatform.IPhonePlayer;
+				Application.systemLanguage = chinese == 1 ? SystemLanguage.English : SystemLanguage.Chinese;
+				text = Notice("Not open<CN>未开放</CN>");
+			});
+			Host.Frame();
+			Assert.Equal(chinese == 1 ? "未开放" : "Not open", text.Text);
 		}
 	}
 }

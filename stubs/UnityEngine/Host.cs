@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+		internal static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<GameObject> pending = new List<GameObject>();
 		static readonly List<KeyValuePair<string, Action>> levels = new List<KeyValuePair<string, Action>>();
@@ -307,10 +307,10 @@ namespace UnityEngine
 		{
 			while (true)
 			{
-				List<KeyValuePair<Object, float>> due = destroyQueue.Where(p => p.Value <= Time.now + 1e-6).ToList();
+				List<KeyValuePair<Object, double>> due = destroyQueue.Where(p => p.Value <= Time.now + 1e-6).ToList();
 				if (due.Count == 0) break;
 				destroyQueue.RemoveAll(due.Contains);
-				foreach (KeyValuePair<Object, float> p in due) DestroyNow(p.Key);
+				foreach (KeyValuePair<Object, double> p in due) DestroyNow(p.Key);
 			}
 			behaviours.RemoveAll(b => b.destroyed);
 		}

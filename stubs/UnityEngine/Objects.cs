@@ -37,7 +37,7 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t)
 		{
-			if (obj != null) Host.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			if (obj != null) Host.destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.now + t));
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -284,12 +284,12 @@ namespace UnityEngine
 			get { return parentTsfm == null ? localScale : Vector3.Scale(parentTsfm.lossyScale, localScale); }
 		}
 
-		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(localScale, p); }
+		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
-			Vector3 v = Quaternion.Inverse(rotation) * (p - position);
-			return new Vector3(Divide(v.x, localScale.x), Divide(v.y, localScale.y), Divide(v.z, localScale.z));
+			Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
+			return new Vector3(Divide(v.x, s.x), Divide(v.y, s.y), Divide(v.z, s.z));
 		}
 
 		public int childCount { get { return children.Count; } }

@@ -1,11 +1,13 @@
-/* Stand-in for the game's native iOS plugin (reached through DllImport("__Internal")): the ad service and
- * the game-centre sign-in service. Nothing is shown or sent; each call prints one line saying what it did
- * and remembers it, and Stub_LastCall gives back the last line for the host to read. */
+/* Stand-in for the game's native iOS plugin (reached through DllImport("__Internal")): the ad service,
+ * the game-centre sign-in service and the device's region check. Nothing is shown or sent; each call prints
+ * one line saying what it did and remembers it, and Stub_LastCall gives back the last line for the host to
+ * read. The host sets the device's region with Stub_SetChineseRegion; it is not Chinese until set. */
 #include <stdarg.h>
 #include <stdio.h>
 
 static char last[512];
 static int signingIn;
+static int chineseRegion;
 
 static void say(const char *format, ...)
 {
@@ -18,6 +20,14 @@ static void say(const char *format, ...)
 }
 
 const char *Stub_LastCall(void) { return last; }
+
+void Stub_SetChineseRegion(int chinese) { chineseRegion = chinese; }
+
+int fennodor_if_chinese(void)
+{
+	say("native: region %s", chineseRegion ? "Chinese" : "not Chinese");
+	return chineseRegion ? 1 : 0;
+}
 
 int U3D_RemoveADMob(void)
 {
