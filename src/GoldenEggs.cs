@@ -65,6 +65,7 @@ public class GoldenEggs : MonoBehaviour {
 				DoKnock();			
 				BtnDiamond.SetActiveRecursively(false);
 				Hero.heartCounter-=int.Parse(tempBtn.text);
+				PlayerPrefs.SetInt("heartCount",Hero.heartCounter);
 			}else{
 				Instantiate(dlgNoDiamond,transform.position+new Vector3(0,0,-0.5f),dlgNoDiamond.transform.rotation);
 			}

@@ -180,7 +180,7 @@ public class ObjectGenerater : MonoBehaviour
 		{
 			// Adds 0.02 per barrier cycle and caps at 1.45. This speeds up every Time-based timer
 			// in the game, not just barriers.
-			Time.timeScale=Time.timeScale>=1.45?1.45f:Time.timeScale+0.02f; //the max timescale is 1.45f
+			Time.timeScale=Time.timeScale+0.02f>=1.45f?1.45f:Time.timeScale+0.02f; //the max timescale is 1.45f
 		}
 	}
 	

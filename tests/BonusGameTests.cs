@@ -116,9 +116,11 @@ public class BonusGameTests
 		Host.Frame();
 		Assert.Equal(1, Scene.Count("NoDiamond(Clone)"));
 		Hero.heartCounter = 10;
+		PlayerPrefs.SetInt("heartCount", 10);
 		eggs.SendMessage("BtnKnockWithDiamond");
 		Host.Frame();
 		Assert.Equal(0, Hero.heartCounter);
+		Assert.Equal(0, PlayerPrefs.GetInt("heartCount"));
 		Assert.Equal(2, Scene.Count("EggBoom(Clone)"));
 		Assert.False(eggs.BtnDiamond.active);
 		eggs.SendMessage("BtnExit");

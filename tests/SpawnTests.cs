@@ -24,7 +24,9 @@ public class SpawningTests
 		Assert.Equal(0.5f, GameObject.Find("Stage2(Clone)").GetComponent<BarrierGenerater>().duringTime);
 		Host.Run(0.5f);
 		Assert.Equal(1.02f, Time.timeScale, 4);
-		Host.Run(20);
+		float most = 0;
+		Host.RunUntil(() => { most = System.Math.Max(most, Time.timeScale); return false; }, 20);
+		Assert.Equal(1.45f, most, 4);
 		Assert.Equal(1.45f, Time.timeScale, 4);
 	}
 
