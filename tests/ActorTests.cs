@@ -81,12 +81,15 @@ public class ActorTests
 		{
 			cupid = Scene.Obj("Cupid", 2, 7);
 			cupid.Add<Renderer>();
-			cupid.Add<EnemyCupid>(c => { c.moveSpeed = new Vector2(3, 0); c.ArrowPrefab = Mover(Scene.Prefab("Arrow"), 3, 0).gameObject; });
+			GameObject arrow = Mover(Scene.Prefab("Arrow"), 3, 0).gameObject;
+			arrow.transform.rotation = Quaternion.Euler(0, 0, 315);
+			cupid.Add<EnemyCupid>(c => { c.moveSpeed = new Vector2(3, 0); c.ArrowPrefab = arrow; });
 		});
 		Host.Run(1.5f);
 		Assert.Equal(0, Scene.Count("Arrow(Clone)"));
 		Assert.True(Host.RunUntil(() => GameObject.Find("Arrow(Clone)") != null, 2));
 		Assert.True(GameObject.Find("Arrow(Clone)").GetComponent<Move>().moveSpeed.x < 0);
+		Assert.Equal(90, GameObject.Find("Arrow(Clone)").transform.eulerAngles.z, 1);
 		Assert.True(Host.RunUntil(() => cupid == null, 5));
 		Assert.Equal(1, Scene.Count("Arrow(Clone)"));
 	}
