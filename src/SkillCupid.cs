@@ -169,9 +169,7 @@ public class SkillCupid : MonoBehaviour
                 tsfm.localScale = new Vector3(Mathf.Abs(tsfm.localScale.x), tsfm.localScale.y, tsfm.localScale.z);
                 
                 Transform endTsfm = Instantiate(arrowPrefab, tsfm.position + new Vector3(0f, 0f, 0.1f), arrowPrefab.rotation) as Transform;
-                // Quaternion x, y and z are components, not angles; used as Euler angles here they
-                // are almost 0, so the rotation comes out close to a flat 135 degrees about z.
-                endTsfm.rotation = Quaternion.Euler(new Vector3(endTsfm.rotation.x, endTsfm.rotation.y, endTsfm.rotation.z + 135));
+                endTsfm.rotation = Quaternion.Euler(new Vector3(endTsfm.eulerAngles.x, endTsfm.eulerAngles.y, endTsfm.eulerAngles.z + 135));
                 Move mg = endTsfm.GetComponent("Move") as Move;
                 // The spawned arrow's Move speed has its x sign flipped so that it flies toward
                 // the opposite side.
