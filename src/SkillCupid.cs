@@ -62,19 +62,17 @@ public class SkillCupid : MonoBehaviour
                 {
                     // During ToUp the vertical speed is 4.5 times moveSpeed.y.
                     tsfm.Translate((moveSpeed + new Vector2(0f, moveSpeed.y * 3.5f)) * Time.deltaTime, Space.World);
-                    // These tests pass at once if the cupid starts inside the bounds, so ToUp may
-                    // last only a single frame.
-                    if (tsfm.position.x >= leftMinPosX)
+                    if (tsfm.position.x >= rightMaxPosX)
                     {
-                        SetState(SkillDurk.BeDurkState.ToRight);
+                        SetState(SkillDurk.BeDurkState.ToLeft);
                     }
                 }
                 else
                 {
                     tsfm.Translate((moveSpeed + new Vector2(0f, moveSpeed.y * 3.5f)) * Time.deltaTime, Space.World);
-                    if (tsfm.position.x <= rightMaxPosX)
+                    if (tsfm.position.x <= leftMinPosX)
                     {
-                        SetState(SkillDurk.BeDurkState.ToLeft);
+                        SetState(SkillDurk.BeDurkState.ToRight);
                     }
                 }
                 break;

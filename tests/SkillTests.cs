@@ -96,8 +96,11 @@ public class SkillTests
 	[Fact]
 	public void CupidZigzagsShootingArrowsAndDivesBack()
 	{
-		GameObject prefab = Level<SkillCupid>(c => { c.moveSpeed = new Vector2(8, 3); c.arrowPrefab = Scene.Prefab("Arrow").Add<Move>().transform; });
-		RunsOut(Cast(prefab), 20);
+		GameObject prefab = Level<SkillCupid>(c => { c.moveSpeed = new Vector2(8, 3); c.offset = 1; c.arrowPrefab = Scene.Prefab("Arrow").Add<Move>().transform; });
+		GameObject skill = Cast(prefab);
+		Assert.True(Host.RunUntil(() => GameObject.Find("Arrow(Clone)") != null, 5));
+		Assert.True(GameObject.Find("Arrow(Clone)").transform.position.x < Hero.hero.leftMinPosX - 0.8f);
+		RunsOut(skill, 20);
 		Assert.True(Scene.Count("Arrow(Clone)") >= 2);
 	}
 
