@@ -126,8 +126,8 @@ public class KnockBricks : MonoBehaviour {
 				bricks[i].transform.position=bricks[i].transform.position-new Vector3(bricks[i].transform.lossyScale.y,0,0);
 			}
 			int rand=Random.Range(0,bricksPrefab.Length);
-			Vector3 bricksPos=bricksPrefab[rand].transform.position+new Vector3(bricksPrefab[rand].transform.lossyScale.y*(bricks.Length-1)
-				,Random.Range(minPosOffset,maxPosOffset),0);
+			Vector3 bricksPos=bricksPrefab[0].transform.position+new Vector3(bricksPrefab[rand].transform.lossyScale.y*(bricks.Length-1)
+				,transform.position.y+Random.Range(minPosOffset,maxPosOffset),0);
 			bricks[bricks.Length-1]=(GameObject)Instantiate(bricksPrefab[rand],bricksPos,bricksPrefab[rand].transform.rotation);
 			// Once fewer than 11 bricks remain to reach brickMax, new bricks are hidden. Example:
 			// brickMax 60 with 50 knocked gives 10, so new bricks don't show.
@@ -191,7 +191,7 @@ public class KnockBricks : MonoBehaviour {
 			int rand=Random.Range(0,bricksPrefab.Length);
 			// The new brick is placed one prefab width past the brick now second to last.
 			float posX=bricksCp[bricks.Length-2].transform.position.x+bricksPrefab[rand].transform.lossyScale.y;
-			Vector3 tempPos=new Vector3(posX,-bricksPrefab[rand].transform.position.y+Random.Range(minPosOffset,maxPosOffset),bricksPrefab[rand].transform.position.z);
+			Vector3 tempPos=new Vector3(posX,-bricksPrefab[0].transform.position.y-transform.position.y+Random.Range(minPosOffset,maxPosOffset),bricksPrefab[0].transform.position.z);
 			bricksCp[bricksCp.Length-1]=(GameObject)Instantiate(bricksPrefab[rand],tempPos,bricksPrefab[rand].transform.rotation);
 			if(brickMax-KnockedCounterCp<bricksCp.Length)
 				bricksCp[bricksCp.Length-1].renderer.enabled=false;

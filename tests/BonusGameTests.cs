@@ -207,9 +207,11 @@ public class BonusGameTests
 	{
 		return CountDownGame<KnockBricks>((k, go) =>
 		{
+			go.transform.position = new Vector3(0, 1, 0);
 			go.Child("Player1").Add<PackedSprite>();
 			go.Child("Player2").Add<PackedSprite>();
 			k.bricksPrefab = Prefabs("Brick");
+			k.minPosOffset = k.maxPosOffset = 0;
 			k.readyCountDownPrefab = Scene.Prefab("Ready").Add<TextMesh>().gameObject;
 			k.playCountDown = Scene.Obj("Clock").Add<TextMesh>();
 			k.knockCounter1 = Scene.Obj("Knocks1").Add<TextMesh>();
@@ -241,6 +243,7 @@ public class BonusGameTests
 		Assert.Equal(4, Knock(KnockBricks(4, 60), (mine, theirs) => false));
 		Assert.Equal("0", GameObject.Find("Clock").GetComponent<TextMesh>().text);
 		Assert.Equal(5, Knock(KnockBricks(4, 60), (mine, theirs) => mine < theirs));
+		Assert.All(Host.SceneObjects.Where(g => g.name.StartsWith("Brick")), g => Assert.Equal(4, System.Math.Abs(g.transform.position.y)));
 	}
 
 	static Func<int> PairFace(out GameObject[] cards)
