@@ -35,8 +35,7 @@ public class Shield : MonoBehaviour
 			Destroy(gameObject);
 		}
 		
-		// Tags shorter than "Enemy" make Substring throw.
-		if (other.tag.Substring(0, "Enemy".Length) == "Enemy" && Hero.hero.moveState == Hero.MoveState.ToUp)
+		if (other.tag.Length >= "Enemy".Length && other.tag.Substring(0, "Enemy".Length) == "Enemy" && Hero.hero.moveState == Hero.MoveState.ToUp)
 		{
 			Hero.hero.DestroyWithFlare(other.gameObject);
 			

@@ -27,7 +27,7 @@ public class SkillCommon : MonoBehaviour {
 		if(other.tag=="Barrier"){
 			Destroy(other.gameObject);
 		}
-		else if(other.tag.Substring(0,"Enemy".Length)=="Enemy"){
+		else if(other.tag.Length>="Enemy".Length && other.tag.Substring(0,"Enemy".Length)=="Enemy"){
 			Hero.hero.DestroyWithFlare(other.gameObject);
 		}
 	}
@@ -58,7 +58,7 @@ public class SkillCommon : MonoBehaviour {
 		// spot.
 		Collider[] colliders=Physics.OverlapSphere(tsfm.position,Camera.mainCamera.orthographicSize);
 		for(int i=0;i<colliders.Length;i++){
-			if(colliders[i].tag=="Barrier" || colliders[i].tag.Substring(0,"Enemy".Length)=="Enemy"){
+			if(colliders[i].tag=="Barrier" || colliders[i].tag.Length>="Enemy".Length && colliders[i].tag.Substring(0,"Enemy".Length)=="Enemy"){
 				Destroy(colliders[i].gameObject);
 			}
 		}
