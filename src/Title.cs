@@ -35,7 +35,7 @@ public class Title : MonoBehaviour
 		if(Time.time - tempTime > TimeInterval)
 		{
 			// 亂數決定(3~5)
-			TimeInterval = Random.Range(3,5);
+			TimeInterval = Random.Range(3f,5f);
 			// 執行功能
 			DoMetero();
 
