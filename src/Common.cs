@@ -43,7 +43,7 @@ public class Common : MonoBehaviour {
 	/// Returns the world width and height visible to the main camera.
 	/// </summary>
 	public static Vector2 GetwScreenSize(){
-		Camera cmr = Camera.mainCamera.camera;
+		Camera cmr = Camera.mainCamera;
 		Vector2 p1 = cmr.ScreenToWorldPoint(new Vector2(0,Screen.height));
 		Vector2 p2 = cmr.ScreenToWorldPoint(new Vector2(Screen.width,0));
 		float w = Mathf.Abs(p2.x - p1.x);

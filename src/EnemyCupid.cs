@@ -28,7 +28,7 @@ public class EnemyCupid : MonoBehaviour {
 		case 0:
 			// Waits until the top edge, half the world scale above centre, is below the screen
 			// top.
-			if(tsfm.position.y+tsfm.lossyScale.y*0.5f<Camera.mainCamera.ScreenToWorldPoint((Vector2)new Vector2(0,Screen.height)).y){
+			if(tsfm.position.y+tsfm.lossyScale.y*0.5f<Camera.mainCamera.ScreenToWorldPoint(new Vector2(0,Screen.height)).y){
 				state=1;
 				tempTime=Time.time;	
 			}

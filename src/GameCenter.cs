@@ -140,7 +140,7 @@ public class GameCenter : MonoBehaviour {
 			// Replays every locally flagged achievement before opening the view, so unlocks earned
 			// offline get sent.
 			foreach(string s in ACHIEVEMENTS_NAME){
-				int at = UnityEngine.PlayerPrefs.GetInt(s);
+				int at = PlayerPrefs.GetInt(s);
 				
 				if(at == 1){
 					SubmitAchievement(s);
@@ -155,7 +155,7 @@ public class GameCenter : MonoBehaviour {
 		
 		// The achievement is flagged locally even when not signed in, so ShowAchievement can
 		// submit it later.
-		UnityEngine.PlayerPrefs.SetInt(achieve,1);
+		PlayerPrefs.SetInt(achieve,1);
 		
 		if(Authentication_Result == AUTHENTICATION_STATE_SUCCESS){
 			

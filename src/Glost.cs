@@ -25,7 +25,7 @@ public class Glost : MonoBehaviour {
 	void Update () {
 		switch (state) {
 		case 0:
-			if(tsfm.position.y+tsfm.lossyScale.y*0.5f<Camera.mainCamera.ScreenToWorldPoint((Vector2)new Vector2(0,Screen.height)).y){
+			if(tsfm.position.y+tsfm.lossyScale.y*0.5f<Camera.mainCamera.ScreenToWorldPoint(new Vector2(0,Screen.height)).y){
 				state=1;
 				tempTime=Time.time;	
 			}

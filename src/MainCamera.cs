@@ -10,10 +10,10 @@ public class MainCamera : MonoBehaviour {
 	void Awake () {
 		tsfm = transform;
 		
-		if(Camera.mainCamera.camera.orthographic){
+		if(Camera.mainCamera.orthographic){
 			// Dividing by a scale below 1 enlarges the view. For 1024x768 with 1.6:
 			// 1024/(768*1.6)=0.833, so the size grows 1.2 times.
-			camera.orthographicSize = camera.orthographicSize * 1 / GetAutoScale();
+			camera.orthographicSize = camera.orthographicSize / GetAutoScale();
 		}
 		
 		// This must run before AutoPosition and before any AutoPos.Start that reads aspectScale.

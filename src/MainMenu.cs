@@ -65,7 +65,7 @@ public class MainMenu : MonoBehaviour
 			if (dlgQuitgame == null)
 			{
 				// Placed one unit in front of the camera so it draws over the menu.
-				dlgQuitgame = Instantiate((Transform)dlgQuitGamePrefab, Camera.main.transform.position + new Vector3(0,0,1), dlgQuitGamePrefab.rotation) as Transform;
+				dlgQuitgame = Instantiate(dlgQuitGamePrefab, Camera.main.transform.position + new Vector3(0,0,1), dlgQuitGamePrefab.rotation) as Transform;
 			}
 		}
 	}

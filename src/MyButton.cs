@@ -79,13 +79,13 @@ public class MyButton : MonoBehaviour
                             {
 								MainMenu MainMenuTmp = GameObject.Find("MainMenu").GetComponent("MainMenu") as MainMenu;
 								MainMenuTmp.levelSelected = btnType.ToString();
-                                UnityEngine.Object.Instantiate(subMenuPrefabs);                 //在这里实例化弹出菜单面板  
+                                Instantiate(subMenuPrefabs);                 //在这里实例化弹出菜单面板  
                             }
                             break;
                         case BtnSort.BtnPause:
                             // The pause pop-up is placed 2 units in front of the camera along z,
                             // so it follows the scrolling view.
-                            UnityEngine.Object.Instantiate(subMenuPrefabs, MainCamera.tsfm.position + new Vector3(0f, 0f, 2f), subMenuPrefabs.transform.rotation);
+                            Instantiate(subMenuPrefabs, MainCamera.tsfm.position + new Vector3(0f, 0f, 2f), subMenuPrefabs.transform.rotation);
                             break;
                     }
                     

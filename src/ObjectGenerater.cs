@@ -126,28 +126,28 @@ public class ObjectGenerater : MonoBehaviour
 		{
 			// Each spawner keeps only its latest instance, so only that one is culled once it
 			// falls fully below the camera's bottom edge.
-			if(heartTsfm.position.y<MainCamera.tsfm.position.y-UnityEngine.Camera.main.orthographicSize-heartTsfm.lossyScale.y*0.5f)
+			if(heartTsfm.position.y<MainCamera.tsfm.position.y-Camera.main.orthographicSize-heartTsfm.lossyScale.y*0.5f)
 			{
 				Destroy(heartTsfm.gameObject);
 			}
 		}
 		if(collectionTsfm!=null)
 		{
-			if(collectionTsfm.position.y<MainCamera.tsfm.position.y-UnityEngine.Camera.main.orthographicSize-collectionTsfm.lossyScale.y*0.5f)
+			if(collectionTsfm.position.y<MainCamera.tsfm.position.y-Camera.main.orthographicSize-collectionTsfm.lossyScale.y*0.5f)
 			{
 				Destroy(collectionTsfm.gameObject);
 			}
 		}
 		if(eggTsfm!=null)
 		{
-			if(eggTsfm.position.y<MainCamera.tsfm.position.y-UnityEngine.Camera.main.orthographicSize-eggTsfm.lossyScale.y*0.5f)
+			if(eggTsfm.position.y<MainCamera.tsfm.position.y-Camera.main.orthographicSize-eggTsfm.lossyScale.y*0.5f)
 			{
 				Destroy(eggTsfm.gameObject);
 			}
 		}
 		if(shieldTsfm!=null)
 		{
-			if(shieldTsfm.position.y<MainCamera.tsfm.position.y-UnityEngine.Camera.main.orthographicSize-shieldTsfm.lossyScale.y*0.5f)
+			if(shieldTsfm.position.y<MainCamera.tsfm.position.y-Camera.main.orthographicSize-shieldTsfm.lossyScale.y*0.5f)
 			{
 				Destroy(shieldTsfm.gameObject);
 			}

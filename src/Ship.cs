@@ -43,7 +43,7 @@ public class Ship : MonoBehaviour
 			// Climbs at the hero's speed so it stays in view while crossing.
 			tsfm.Translate(Vector2.up*heroSpeed*Time.deltaTime);
 			tsfm.Translate(new Vector3(moveSpeed,0,0)*Time.deltaTime);
-			if(Mathf. Abs(tsfm.position.x)<Mathf.Abs(Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width,0)).x)*0.4f)
+			if(Mathf.Abs(tsfm.position.x)<Mathf.Abs(Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width,0)).x)*0.4f)
 			{
 				state++;
 			}

@@ -148,7 +148,7 @@ public class SkillArmorBird : MonoBehaviour
         // The prefab's layout is recorded in screen space before the parts are moved off screen,
         // and it becomes the target of every later state.
         originalCocoonPos = Camera.main.WorldToScreenPoint(cocoon.position);
-        originalHelmetPos = Camera.main.WorldToScreenPoint(Helmet.position) + new Vector3(0f, 0f, 0f);
+        originalHelmetPos = Camera.main.WorldToScreenPoint(Helmet.position);
         originalshoulderLeftPos = Camera.main.WorldToScreenPoint(shoulderLeft.position);
         originalshoulderRightPos = Camera.main.WorldToScreenPoint(shoulderRight.position);
         originalwing1LeftPos = Camera.main.WorldToScreenPoint(wing1Left.position);

@@ -74,7 +74,7 @@ public class SkillLaser : MonoBehaviour {
 				}
 				else
 				{
-					tsfm.position = tsfm.position + new Vector3(0,tsfm.lossyScale.y*1,0);
+					tsfm.position = tsfm.position + new Vector3(0,tsfm.lossyScale.y,0);
 						if(tsfm.position.x < 0)
 						{
 							SetState(SkillDurk.BeDurkState.ToRight);

@@ -28,7 +28,7 @@ public class SkillMusician : MonoBehaviour {
 		// Places the musician just below the screen's bottom edge, half its height down so it
 		// starts fully hidden.
 		tsfm.position=new Vector3(0f,downLine.y-tsfm.lossyScale.y*0.5f,tsfm.position.z);    
-		state=SkillMusician.BePlayingState.ToDown;
+		state=BePlayingState.ToDown;
 		lightIntensity=Camera.mainCamera.gameObject.light.intensity;
 		
 		for(int i=0;i<tsfm.childCount;i++){                 //这个for是给自身子对象粒子跟随的锋镝的速度
@@ -49,14 +49,14 @@ public class SkillMusician : MonoBehaviour {
 			// Cancels the upward follow on the hero, so the hero sinks relative to the screen.
 			Hero.hero.tsfm.Translate(Vector3.down*Hero.hero.moveSpeed*Time.deltaTime,Space.World);    //主角继续下降
 			if(Hero.hero.tsfm.position.y<=Camera.mainCamera.ScreenToWorldPoint(new Vector2(0,0)).y){
-				state=SkillMusician.BePlayingState.ToMiddle;    //主角降到底了，伴奏师继续往前
+				state=BePlayingState.ToMiddle;    //主角降到底了，伴奏师继续往前
 			}
 			tsfm.Translate(moveSpeed*Time.deltaTime,Space.World);                         //伴奏师在空中飘动的速度
 			break;
 		case BePlayingState.ToMiddle:
 			tsfm.Translate(moveSpeed*Time.deltaTime,Space.World);                         //伴奏师在空中飘动的速度
 			if(tsfm.position.y>Camera.mainCamera.ScreenToWorldPoint(new Vector2(0,Screen.height*0.5f)).y){
-				state=SkillMusician.BePlayingState.Stay;                      //如果伴奏师到位，停留
+				state=BePlayingState.Stay;                      //如果伴奏师到位，停留
 				tempTime=Time.time;                                           //开始计时
 			}
 			// Dims by 0.2 per second down to a floor of 20% of the stored intensity, e.g. 0.4

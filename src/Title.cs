@@ -44,7 +44,7 @@ public class Title : MonoBehaviour
 		
 		
 		// 表退出提示畫面
-		if(Input.GetKey(KeyCode.Escape) && Input.GetKey(KeyCode.Escape))
+		if(Input.GetKey(KeyCode.Escape))
 		{
 		// Held Escape would spawn a dialog every frame; only one exists at a time.
 		if(dlgQuitGame==null){
