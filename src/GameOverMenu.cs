@@ -1,6 +1,4 @@
 using UnityEngine;
-using System;
-using Math = System.Math;
 
 /// <summary>
 /// 遊戲結束時出現的選單

@@ -101,9 +101,7 @@ public class Hero : MonoBehaviour
 		leftMinPosX 	=  tsfm.position.x * aspect - tsfm.lossyScale.x * 0.5f * (aspect - 1);
 		rightMaxPosX 	= -leftMinPosX;
 		
-		float posX 		=  leftMinPosX;
-		
-		tsfm.position 	= new Vector3(posX, tsfm.position.y, tsfm.position.z);
+		tsfm.position 	= new Vector3(leftMinPosX, tsfm.position.y, tsfm.position.z);
 		
 		yield return new WaitForSeconds(1);
 		

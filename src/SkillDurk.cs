@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = UnityEngine.Object;
 /// <summary>
 /// ュ笺拿.
 /// </summary>

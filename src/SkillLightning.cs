@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 /// <summary>
 /// ュ笺拿椁.
@@ -130,8 +129,7 @@ public class SkillLightning : MonoBehaviour {
 		{	
 			// Spawned at the camera's x and y, slightly behind the effect in z. It is recreated if
 			// it is ever destroyed while the effect lives.
-			Vector2 desv21 = new Vector2(MainCamera.tsfm.position.x,MainCamera.tsfm.position.y);
-			bigLightning = Instantiate(bigLightningPrefab,new Vector3(desv21.x,desv21.y,tsfm.position.z+0.1f),bigLightningPrefab.rotation)as Transform;
+			bigLightning = Instantiate(bigLightningPrefab,new Vector3(MainCamera.tsfm.position.x,MainCamera.tsfm.position.y,tsfm.position.z+0.1f),bigLightningPrefab.rotation)as Transform;
 			bigLightning.Translate(Vector3.up * Hero.hero.moveSpeed * Time.deltaTime,Space.World);
 		}
 		else

@@ -20,11 +20,7 @@ public class SmallMonster : MonoBehaviour
 		//if not at view, donot move
 		if(!state)
 		{
-			Vector3 pos=transform.position;
-			float y=pos.y;
-			Vector3 poss=Camera.mainCamera.ScreenToWorldPoint(new Vector2(0,Screen.height));
-			float ys=poss.y;
-			if(y<ys)
+			if(transform.position.y<Camera.mainCamera.ScreenToWorldPoint(new Vector2(0,Screen.height)).y)
 			{
 				state=(GetComponent("Move")as Move).enabled=true;
 			}
