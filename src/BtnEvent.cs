@@ -15,12 +15,12 @@ public class BtnEvent : MonoBehaviour {
 	void BtnPlayWithDiamond(){
 		SpriteText sc = target.GetComponent("SpriteText") as SpriteText;
 		// The price is whatever the target label displays, so the label must hold a plain integer.
-		int heardCount = int.Parse(sc.Text);
+		int heartPrice = int.Parse(sc.Text);
 		
 		// Here the player may spend exactly the balance. The shop cases below use a strict
 		// "greater than", so an exactly equal balance is refused there.
-		if(Hero.heartCounter >= heardCount){
-			Hero.heartCounter -= heardCount;
+		if(Hero.heartCounter >= heartPrice){
+			Hero.heartCounter -= heartPrice;
 			// The balance is saved before the level reload, so the deduction survives it.
 			PlayerPrefs.SetInt("heartCount",Hero.heartCounter);
 			

@@ -10,13 +10,13 @@ public class ObjectGenerater : MonoBehaviour
 	/// </summary>
 	private float tempTime;
 	/// <summary>
-	/// Distance at which the last heart spawned, not a time despite the name.
+	/// Distance at which the last heart spawned.
 	/// </summary>
-	private float tempTime2;
-	private float tempTime3;
-	private float tempTime4;
-	private float tempTime5;
-	private float tempTime6;
+	private float tempHeartDistance;
+	private float tempIntervalDistance;
+	private float tempCollectionTime;
+	private float tempPropsTime;
+	private float tempShieldDistance;
 	private float leftMinPosX,rightMaxPosX;
 	private int levelStage=0;						//at which level stage
 	private BarrierGenerater barrierGenerater;
@@ -43,12 +43,12 @@ public class ObjectGenerater : MonoBehaviour
 
 	void Start() 
 	{
-		// tempTime5 stays 0, so the first prop roll happens 19 seconds after scene load rather
+		// tempPropsTime stays 0, so the first prop roll happens 19 seconds after scene load rather
 		// than after Start.
-		tempTime=tempTime2=tempTime3=tempTime4=Time.time;
+		tempTime=tempHeartDistance=tempIntervalDistance=tempCollectionTime=Time.time;
 		// A random negative-to-positive start offset, so the first shield appears somewhere
 		// between about 0.5 and 1.65 intervals of distance.
-		tempTime6=Random.Range(-shieldHeightInterel*0.65f,shieldHeightInterel*0.5f);
+		tempShieldDistance=Random.Range(-shieldHeightInterel*0.65f,shieldHeightInterel*0.5f);
 		
 		leftMinPosX=Hero.hero.leftMinPosX;
 		rightMaxPosX=Hero.hero.rightMaxPosX;
@@ -67,41 +67,41 @@ public class ObjectGenerater : MonoBehaviour
 		}
 		
 		//Generate heart
-		if(DistanceCounter.distance-tempTime2>heartHeightIntervel)
+		if(DistanceCounter.distance-tempHeartDistance>heartHeightIntervel)
 		{
 			DoGenerateHeart();
-			tempTime2=DistanceCounter.distance;
+			tempHeartDistance=DistanceCounter.distance;
 		}
 		
 		//adjust the heart heightintervel
-		if(DistanceCounter.distance-tempTime3>55)
+		if(DistanceCounter.distance-tempIntervalDistance>55)
 		{
 			if(heartHeightIntervel> 2.5)
 			{
 				heartHeightIntervel-= 0.2f;
 			}
-			tempTime3=DistanceCounter.distance;
+			tempIntervalDistance=DistanceCounter.distance;
 		}
 		
 		//Generate Collections
-		if(Time.time-tempTime4>30)
+		if(Time.time-tempCollectionTime>30)
 		{
 			DoGenerateCollection();
-			tempTime4=Time.time;
+			tempCollectionTime=Time.time;
 		}
 
 		//Generate trifling items
-		if(Time.time-tempTime5>19)
+		if(Time.time-tempPropsTime>19)
 		{
 			if(propsPrefab.Length>0)
 			{
 				DoGenerateEgg();
 			}
-			tempTime5=Time.time;
+			tempPropsTime=Time.time;
 		}
 
 		//Generate shield
-		if(DistanceCounter.distance-tempTime6>shieldHeightInterel)
+		if(DistanceCounter.distance-tempShieldDistance>shieldHeightInterel)
 		{
 			DoGenerateShield();
 
@@ -118,7 +118,7 @@ public class ObjectGenerater : MonoBehaviour
 			}
 			// The next shield threshold is absolute distance plus a random gap, not a fixed
 			// period.
-			tempTime6=DistanceCounter.distance+Random.Range(0,shieldHeightInterel*progressFactor);
+			tempShieldDistance=DistanceCounter.distance+Random.Range(0,shieldHeightInterel*progressFactor);
 		}
 		
 		//Auto destroy the heart and collection which is out of the screen

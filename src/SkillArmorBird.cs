@@ -142,8 +142,8 @@ public class SkillArmorBird : MonoBehaviour
     {
         // Centres the effect vertically on the screen at x = 0; only the y of the centre point is
         // used.
-        Vector2 rightUp = Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width * 0.5f, Screen.height * 0.5f));
-        tsfm.position = new Vector3(0f, rightUp.y, tsfm.position.z);
+        Vector2 screenCenter = Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width * 0.5f, Screen.height * 0.5f));
+        tsfm.position = new Vector3(0f, screenCenter.y, tsfm.position.z);
 
         // The prefab's layout is recorded in screen space before the parts are moved off screen,
         // and it becomes the target of every later state.

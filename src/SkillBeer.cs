@@ -105,9 +105,9 @@ public class SkillBeer : MonoBehaviour
 
         for (int i = 0; i < glass[idx].childCount; i++)
         {
-            ParticleEmitter go = glass[idx].GetChild(i).particleEmitter;
-            go.emit = true;
-            go.worldVelocity = go.worldVelocity + new Vector3(0f, Hero.hero.moveSpeed, 0f);
+            ParticleEmitter emitter = glass[idx].GetChild(i).particleEmitter;
+            emitter.emit = true;
+            emitter.worldVelocity = emitter.worldVelocity + new Vector3(0f, Hero.hero.moveSpeed, 0f);
         }
     }
 

@@ -166,12 +166,12 @@ public class SkillCupid : MonoBehaviour
                 moveSpeed = new Vector2( Mathf.Abs(moveSpeed.x), Mathf.Abs(moveSpeed.y));
                 tsfm.localScale = new Vector3(Mathf.Abs(tsfm.localScale.x), tsfm.localScale.y, tsfm.localScale.z);
                 
-                Transform endTsfm = Instantiate(arrowPrefab, tsfm.position + new Vector3(0f, 0f, 0.1f), arrowPrefab.rotation) as Transform;
-                endTsfm.rotation = Quaternion.Euler(new Vector3(endTsfm.eulerAngles.x, endTsfm.eulerAngles.y, endTsfm.eulerAngles.z + 135));
-                Move mg = endTsfm.GetComponent("Move") as Move;
+                Transform arrowTsfm = Instantiate(arrowPrefab, tsfm.position + new Vector3(0f, 0f, 0.1f), arrowPrefab.rotation) as Transform;
+                arrowTsfm.rotation = Quaternion.Euler(new Vector3(arrowTsfm.eulerAngles.x, arrowTsfm.eulerAngles.y, arrowTsfm.eulerAngles.z + 135));
+                Move arrowMove = arrowTsfm.GetComponent("Move") as Move;
                 // The spawned arrow's Move speed has its x sign flipped so that it flies toward
                 // the opposite side.
-                mg.moveSpeed = new Vector2(-mg.moveSpeed.x, mg.moveSpeed.y);
+                arrowMove.moveSpeed = new Vector2(-arrowMove.moveSpeed.x, arrowMove.moveSpeed.y);
                 break;
             case SkillDurk.BeDurkState.ToBackRight:
                 moveSpeed = new Vector2(moveSpeed.x, -Mathf.Abs(moveSpeed.y));

@@ -80,9 +80,9 @@ public class SkillDurk : MonoBehaviour {
 		// the view. The loop stops at the first child without an emitter, so every child after
 		// that one is skipped.
 		for(int i=0; i<tsfm.childCount; i++) {
-			Transform tt = tsfm.GetChild(i);
-			if(tt.particleEmitter == null) break;
-			tt.particleEmitter.worldVelocity +=  new Vector3(0,Hero.hero.moveSpeed,0.1f);
+			Transform child = tsfm.GetChild(i);
+			if(child.particleEmitter == null) break;
+			child.particleEmitter.worldVelocity +=  new Vector3(0,Hero.hero.moveSpeed,0.1f);
 		}
 		
 		Vector2 desv2 = Camera.mainCamera.ScreenToWorldPoint(new Vector2(0,Hero.hero.originalPosY));
@@ -153,11 +153,11 @@ public class SkillDurk : MonoBehaviour {
 				break;
 			 
 			case BeDurkState.ToBackLeft:
-				Vector2 desv1 = new Vector2(Hero.hero.leftMinPosX,Camera.main.ScreenToWorldPoint(new Vector2(0,Hero.hero.originalPosY)).y);
+				Vector2 desLeft = new Vector2(Hero.hero.leftMinPosX,Camera.main.ScreenToWorldPoint(new Vector2(0,Hero.hero.originalPosY)).y);
 				// Returns diagonally to the hero's own limit at the original height, at three
 				// times the vertical speed. Only the x test needs the limit reached exactly.
-				Vector2 mvTo1 = Vector2.MoveTowards(tsfm.position,desv1,moveSpeed.y*3*Time.deltaTime);
-				tsfm.position = new Vector3(mvTo1.x,mvTo1.y,tsfm.position.z);
+				Vector2 mvToLeft = Vector2.MoveTowards(tsfm.position,desLeft,moveSpeed.y*3*Time.deltaTime);
+				tsfm.position = new Vector3(mvToLeft.x,mvToLeft.y,tsfm.position.z);
 				
 				if(tsfm.position.x <= Hero.hero.leftMinPosX)
 				{
@@ -170,9 +170,9 @@ public class SkillDurk : MonoBehaviour {
 				break;
 				
 			case BeDurkState.ToBackRight:
-				Vector2 desv12 = new Vector2(Hero.hero.rightMaxPosX,Camera.main.ScreenToWorldPoint(new Vector2(0,Hero.hero.originalPosY)).y);
-				Vector2 mvTo12 = Vector2.MoveTowards(tsfm.position,desv12,moveSpeed.y*3*Time.deltaTime);
-				tsfm.position = new Vector3(mvTo12.x,mvTo12.y,tsfm.position.z);
+				Vector2 desRight = new Vector2(Hero.hero.rightMaxPosX,Camera.main.ScreenToWorldPoint(new Vector2(0,Hero.hero.originalPosY)).y);
+				Vector2 mvToRight = Vector2.MoveTowards(tsfm.position,desRight,moveSpeed.y*3*Time.deltaTime);
+				tsfm.position = new Vector3(mvToRight.x,mvToRight.y,tsfm.position.z);
 				
 				if(tsfm.position.x >= Hero.hero.rightMaxPosX)
 				{
@@ -216,12 +216,12 @@ public class SkillDurk : MonoBehaviour {
 		
 		for(int i=0;i<water.childCount;i++)
 		{
-			GameObject gows = water.GetChild(i).gameObject;
-			gows.transform.Translate(Vector3.right* waterSpeed.y * Time.deltaTime,Space.World);
+			GameObject waterChild = water.GetChild(i).gameObject;
+			waterChild.transform.Translate(Vector3.right* waterSpeed.y * Time.deltaTime,Space.World);
 			// A child that passes 1.5 screen widths is shifted left by twice the screen width, so
 			// the band wraps and repeats.
-			if(gows.transform.position.x >=Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width*1.5f,0)).x)
-				gows.transform.position +=new Vector3(-Common.GetwScreenSize().x*2,0,0);
+			if(waterChild.transform.position.x >=Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width*1.5f,0)).x)
+				waterChild.transform.position +=new Vector3(-Common.GetwScreenSize().x*2,0,0);
 		}
 	}
 

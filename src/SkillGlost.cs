@@ -26,9 +26,9 @@ public class SkillGlost : MonoBehaviour {
 
 	void Start () {
 		tsfm = transform;
-		Vector2 vect2 = Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width*0.5f,0));
+		Vector2 screenBottom = Camera.mainCamera.ScreenToWorldPoint(new Vector2(Screen.width*0.5f,0));
 		// Placed with its top edge at the bottom of the screen, horizontally at world x = 0.
-		tsfm.position = new Vector3(0,vect2.y - tsfm.lossyScale.y*0.5f,tsfm.position.z);
+		tsfm.position = new Vector3(0,screenBottom.y - tsfm.lossyScale.y*0.5f,tsfm.position.z);
 		state = BeGlostState.ToDown;
 		for(int i=0; i<feather.Length; ++i)
 		{

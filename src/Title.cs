@@ -60,14 +60,14 @@ public class Title : MonoBehaviour
 	/// </summary>
 	void DoMetero()
 	{
-			// MainCamera是目前攝影機的位置
-		Vector2 MainCamera = Camera.main.transform.position;
+			// cameraPos是目前攝影機的位置
+		Vector2 cameraPos = Camera.main.transform.position;
 		// 0至橫寬是X座標
-		float x=Random.Range(MainCamera.x,MainCamera.x+  Camera.main.orthographicSize*Camera.main.aspect);
+		float x=Random.Range(cameraPos.x,cameraPos.x+  Camera.main.orthographicSize*Camera.main.aspect);
 		// y座標是目前的高度
 		float h = Camera.main.orthographicSize;
 		// 亂數產生隕石
-		float y = Random.Range(MainCamera.y,MainCamera.y + h);
+		float y = Random.Range(cameraPos.y,cameraPos.y + h);
 		
 		Instantiate(meteorPrefab,new Vector3(x,y,meteorPrefab.position.z),meteorPrefab.rotation);
 	}
