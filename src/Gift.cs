@@ -116,7 +116,7 @@ public class Gift : MonoBehaviour {
 
 
 			// A key that was never saved reads as 0, so the first pickup of Horse3 stores
-			// HorseCount3... more exactly "Horse3Count" = 1.
+			// "Horse3Count" = 1.
 			int tempNum=PlayerPrefs.GetInt(nGiftSort.ToString()+"Count");
 			tempNum++;
 			PlayerPrefs.SetInt(nGiftSort.ToString()+"Count",tempNum);
