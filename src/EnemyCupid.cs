@@ -47,7 +47,7 @@ public class EnemyCupid : MonoBehaviour {
 				// Right-side arrows are turned and their x speed negated to head for the centre.
 				if(aTsfm.position.x>0){
 					aTsfm.rotation=Quaternion.Euler(new Vector3(aTsfm.eulerAngles.x,aTsfm.eulerAngles.y,aTsfm.eulerAngles.z+135));
-					(((Move)Arrow.GetComponent("Move")).moveSpeed).x=-((Move)Arrow.GetComponent("Move")).moveSpeed.x;
+					((Move)Arrow.GetComponent("Move")).moveSpeed.x=-((Move)Arrow.GetComponent("Move")).moveSpeed.x;
 				}
 			}			
 			break;

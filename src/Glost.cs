@@ -38,7 +38,7 @@ public class Glost : MonoBehaviour {
 				((Move)GetComponent("Move")).enabled=true;
 				// Right-side spawns mirror the drift.
 				if(!isLeft){
-					(((Move)GetComponent("Move")).moveSpeed).x=-((Move)GetComponent("Move")).moveSpeed.x;
+					((Move)GetComponent("Move")).moveSpeed.x=-((Move)GetComponent("Move")).moveSpeed.x;
 				}
 			}			
 
